@@ -144,14 +144,12 @@ namespace SimpleBallistic
             tossDirection.y = 0;
             tossDirection.Normalize();
             lineRenderer.positionCount = pointQuantity;
-            // Points 0 and 1 are both written at t=0, because the time step is advanced after each
-            // write inside the loop.
             lineRenderer.SetPosition(0, GetPositionAtTime(startingPos, tossDirection, force, angle, spaceBetween));
             for (int i = 1; i < pointQuantity; i++)
             {
-                lineRenderer.SetPosition(i, GetPositionAtTime(startingPos, tossDirection, force, angle, spaceBetween));
-
                 spaceBetween += spaceBetweenPoint;
+
+                lineRenderer.SetPosition(i, GetPositionAtTime(startingPos, tossDirection, force, angle, spaceBetween));
             }
         }
         /// <summary>

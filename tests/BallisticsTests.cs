@@ -86,7 +86,10 @@ public class BallisticsTests
         LineRenderer line = new LineRenderer();
         Ballistics.TrajectoryProjection(start, new Vector3(2, 7, 0), 10, 45, 5, 0.2f, line);
         Assert.Equal(5, line.positionCount);
-        Assert.Equal(start, line.GetPosition(0));
+        for (int i = 0; i < 5; i++)
+        {
+            AssertNear(Ballistics.GetPositionAtTime(start, new Vector3(1, 0, 0), 10, 45, i * 0.2f), line.GetPosition(i));
+        }
     }
 
     [Fact]
