@@ -176,8 +176,7 @@ namespace SimpleBallistic
 
                 //make the collision check from the two last point and make one step further
                 if (gizmoDebugOn) Debug.DrawRay(lastPosition, (pos - lastPosition).normalized * Vector3.Distance(pos, lastPosition), Color.blue);
-                // The radius here is fixed at 0.5 and does not depend on projectileSize.
-                if (Physics.SphereCast(lastPosition, 0.5f, (pos - lastPosition).normalized, out RaycastHit raycastHit, Vector3.Distance(pos, lastPosition), layer)) 
+                if (Physics.SphereCast(lastPosition, projectileSize, (pos - lastPosition).normalized, out RaycastHit raycastHit, Vector3.Distance(pos, lastPosition), layer)) 
                 {
                     // A hit collider counts as the target only when its transform sits exactly at
                     // targetPos.

@@ -112,5 +112,12 @@ public class BallisticsTests
         Assert.False(Ballistics.CanHitTarget(start, flatTarget, flatTarget, low, 20, 100, 0.05f, 0.25f, ~0, true));
         Assert.NotEmpty(Debug.rays);
         Assert.Equal(Color.blue, Debug.rays[0].color);
+
+        // The projectile's size is the radius of the swept sphere.
+        Physics.colliders.Clear();
+        Vector3 middle = (Ballistics.GetPositionAtTime(start, new Vector3(1, 0, 0), 20, low, 0.4f) + Ballistics.GetPositionAtTime(start, new Vector3(1, 0, 0), 20, low, 0.5f)) * 0.5f;
+        AddSphere(middle + new Vector3(0, 0, 0.4f), 0.1f);
+        Assert.False(Ballistics.CanHitTarget(start, flatTarget, flatTarget, low, 20, 100, 0.1f, 0.5f, ~0));
+        Assert.True(Ballistics.CanHitTarget(start, flatTarget, flatTarget, low, 20, 100, 0.1f, 0.1f, ~0));
     }
 }
