@@ -9,6 +9,7 @@ public class BallisticsTests
 {
     static readonly Vector3 start = new Vector3(0, 0, 0);
     static readonly Vector3 target = new Vector3(20, 5, 0);
+    static readonly Vector3 forward = new Vector3(1, 0, 0);
 
     public BallisticsTests()
     {
@@ -25,8 +26,8 @@ public class BallisticsTests
     // Flies the arc under Physics.gravity until it is above the target's XZ position.
     static void AssertLands(float speed, float angle)
     {
-        float time = 20 / (speed * Mathf.Cos(angle * Mathf.Deg2Rad));
-        AssertNear(target, Ballistics.GetPositionAtTime(start, new Vector3(1, 0, 0), speed, angle, time));
+        float time = target.x / (speed * Mathf.Cos(angle * Mathf.Deg2Rad));
+        AssertNear(target, Ballistics.GetPositionAtTime(start, forward, speed, angle, time));
     }
 
     static void AddSphere(Vector3 position, float radius)
@@ -73,11 +74,11 @@ public class BallisticsTests
     public void GetAngleAndForceWithTime_ReachesTheTargetAtThatTime()
     {
         float[] angleAndForce = Ballistics.GetAngleAndForceWithTime(start, target, 2);
-        AssertNear(target, Ballistics.GetPositionAtTime(start, new Vector3(1, 0, 0), angleAndForce[1], angleAndForce[0], 2));
+        AssertNear(target, Ballistics.GetPositionAtTime(start, forward, angleAndForce[1], angleAndForce[0], 2));
 
         float[] custom = Ballistics.GetAngleAndForceWithTime(start, target, 2, -5);
         Physics.gravity = new Vector3(0, -5, 0);
-        AssertNear(target, Ballistics.GetPositionAtTime(start, new Vector3(1, 0, 0), custom[1], custom[0], 2));
+        AssertNear(target, Ballistics.GetPositionAtTime(start, forward, custom[1], custom[0], 2));
     }
 
     [Fact]
@@ -88,7 +89,7 @@ public class BallisticsTests
         Assert.Equal(5, line.positionCount);
         for (int i = 0; i < 5; i++)
         {
-            AssertNear(Ballistics.GetPositionAtTime(start, new Vector3(1, 0, 0), 10, 45, i * 0.2f), line.GetPosition(i));
+            AssertNear(Ballistics.GetPositionAtTime(start, forward, 10, 45, i * 0.2f), line.GetPosition(i));
         }
     }
 
@@ -103,11 +104,11 @@ public class BallisticsTests
         Assert.True(Ballistics.CanHitTarget(start, flatTarget, flatTarget, low, 20, 100, 0.05f, 0.25f, ~0));
 
         // Past the target on the arc: ignored, unless the target lies beyond it.
-        AddSphere(Ballistics.GetPositionAtTime(start, new Vector3(1, 0, 0), 20, low, 1.1f), 0.5f);
+        AddSphere(Ballistics.GetPositionAtTime(start, forward, 20, low, 1.1f), 0.5f);
         Assert.True(Ballistics.CanHitTarget(start, flatTarget, flatTarget, low, 20, 100, 0.05f, 0.25f, ~0));
         Assert.False(Ballistics.CanHitTarget(start, flatTarget, new Vector3(40, 0, 0), low, 20, 100, 0.05f, 0.25f, ~0));
 
-        AddSphere(Ballistics.GetPositionAtTime(start, new Vector3(1, 0, 0), 20, low, 0.5f), 1);
+        AddSphere(Ballistics.GetPositionAtTime(start, forward, 20, low, 0.5f), 1);
         Assert.Empty(Debug.rays);
         Assert.False(Ballistics.CanHitTarget(start, flatTarget, flatTarget, low, 20, 100, 0.05f, 0.25f, ~0, true));
         Assert.NotEmpty(Debug.rays);
@@ -115,7 +116,7 @@ public class BallisticsTests
 
         // The projectile's size is the radius of the swept sphere.
         Physics.colliders.Clear();
-        Vector3 middle = (Ballistics.GetPositionAtTime(start, new Vector3(1, 0, 0), 20, low, 0.4f) + Ballistics.GetPositionAtTime(start, new Vector3(1, 0, 0), 20, low, 0.5f)) * 0.5f;
+        Vector3 middle = (Ballistics.GetPositionAtTime(start, forward, 20, low, 0.4f) + Ballistics.GetPositionAtTime(start, forward, 20, low, 0.5f)) * 0.5f;
         AddSphere(middle + new Vector3(0, 0, 0.4f), 0.1f);
         Assert.False(Ballistics.CanHitTarget(start, flatTarget, flatTarget, low, 20, 100, 0.1f, 0.5f, ~0));
         Assert.True(Ballistics.CanHitTarget(start, flatTarget, flatTarget, low, 20, 100, 0.1f, 0.1f, ~0));
