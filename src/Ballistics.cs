@@ -154,8 +154,8 @@ namespace SimpleBallistic
         }
         /// <summary>
         /// Walks the arc segment by segment and returns false at the first collider on layer that
-        /// is not at targetPos. It stops once the target is no farther away than the next sample,
-        /// so objects past the target are ignored.
+        /// is not at targetPos. Once the target is no farther away than the next sample, the last
+        /// segment runs to the target itself, so objects past the target are ignored.
         /// </summary>
         public static bool CanHitTarget(Vector3 startPos, Vector3 direction, Vector3 targetPos, float angle, float force, float pointQuantity, float pointSpace, float projectileSize, LayerMask layer,bool gizmoDebugOn=false)
         {
@@ -169,9 +169,10 @@ namespace SimpleBallistic
             {
                 Vector3 pos = GetPositionAtTime(startPos, tossDirection, force, angle, spaceBetween);
 
-                if (Vector3.Distance(lastPosition, targetPos) <= Vector3.Distance(lastPosition, pos))
+                bool lastSegment = Vector3.Distance(lastPosition, targetPos) <= Vector3.Distance(lastPosition, pos);
+                if (lastSegment)
                 {
-                    break;
+                    pos = targetPos;
                 }
 
                 //make the collision check from the two last point and make one step further
@@ -184,6 +185,10 @@ namespace SimpleBallistic
                     {
                         return false;
                     }
+                }
+                if (lastSegment)
+                {
+                    break;
                 }
 
                 lastPosition = pos;

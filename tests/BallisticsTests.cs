@@ -120,5 +120,9 @@ public class BallisticsTests
         AddSphere(middle + new Vector3(0, 0, 0.4f), 0.1f);
         Assert.False(Ballistics.CanHitTarget(start, flatTarget, flatTarget, low, 20, 100, 0.1f, 0.5f, ~0));
         Assert.True(Ballistics.CanHitTarget(start, flatTarget, flatTarget, low, 20, 100, 0.1f, 0.1f, ~0));
+
+        // Between the last sample (t = 1, x = 19.35) and the target: the final segment is cast too.
+        AddSphere(new Vector3(19.7f, 0.08f, 0), 0.05f);
+        Assert.False(Ballistics.CanHitTarget(start, flatTarget, flatTarget, low, 20, 100, 0.25f, 0.1f, ~0));
     }
 }
