@@ -204,14 +204,13 @@ namespace SimpleBallistic
         static float[] EquationSolve(float a, float b, float c)
         {
             float[] numbers = new float[2];
-            float operation = b * b - 4 * a * c;
-            if (operation < 0)
+            float discriminant = b * b - 4 * a * c;
+            if (discriminant < 0)
                 return null;
-            if (operation >= 0)
+            if (discriminant >= 0)
             {
-                numbers = new float[2];
-                numbers[0] = (((-b) - Mathf.Sqrt(operation)) / (2 * a));
-                numbers[1] = (((-b) + Mathf.Sqrt(operation)) / (2 * a));
+                numbers[0] = (((-b) - Mathf.Sqrt(discriminant)) / (2 * a));
+                numbers[1] = (((-b) + Mathf.Sqrt(discriminant)) / (2 * a));
             }
             return numbers;
         }
