@@ -15,9 +15,9 @@ namespace SimpleBallistic
             // Standard kinematics: y = v·sin(θ)·t + ½·g·t². For example, v=10, θ=90°, t=1 gives y
             // = 10 − 4.905 = 5.095 under g = −9.81.
             float yComponent = force * Mathf.Sin(angle * Mathf.Deg2Rad) * time + 0.5f * Physics.gravity.y * Mathf.Pow(time, 2);
-            Vector3 velocity = dir * xComponent;
-            Vector3 positionWithAngle = Vector3.up * yComponent;
-            return velocity + startingPosition + positionWithAngle;
+            Vector3 horizontalOffset = dir * xComponent;
+            Vector3 verticalOffset = Vector3.up * yComponent;
+            return horizontalOffset + startingPosition + verticalOffset;
         }
         /// <summary>
         /// Solves the launch angle for a fixed speed by treating tan(θ) as the unknown of a
